@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Holds no behaviour.
+/// </summary>
+public class PlayerUI : MonoBehaviour {
+	
+
+	// Use this for initialization
+	void Start () {
+		
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+}
