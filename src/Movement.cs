@@ -55,9 +55,8 @@ public class Movement : MonoBehaviour {
 		angle = Vector2.Angle(_playerBody.velocity, new Vector2(Input.GetAxisRaw("P"+player+"LookHorizontal"), Input.GetAxisRaw("P"+player+"LookVertical")));
 		playerAnim.SetBool ("strafing", angle >= 45 && angle < 135 );
 
-		// Forced off when speed is 2 or less, or when both look axes are below 0.2; negative axis
-		// values also pass that test.
-		if (Mathf.Sqrt(Mathf.Pow(_playerBody.velocity.x,2)+Mathf.Pow(_playerBody.velocity.y,2)) <= 2 || (Input.GetAxisRaw("P"+player+"LookHorizontal")< 0.2 && Input.GetAxisRaw("P"+player+"LookVertical") < 0.2)) {
+		// Forced off when speed is 2 or less, or when both look axes lie within 0.2 of zero.
+		if (Mathf.Sqrt(Mathf.Pow(_playerBody.velocity.x,2)+Mathf.Pow(_playerBody.velocity.y,2)) <= 2 || (Mathf.Abs(Input.GetAxisRaw("P"+player+"LookHorizontal"))< 0.2 && Mathf.Abs(Input.GetAxisRaw("P"+player+"LookVertical")) < 0.2)) {
 			playerAnim.SetBool("strafing", false);
 		}
 

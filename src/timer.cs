@@ -16,10 +16,10 @@ public class timer : MonoBehaviour {
 
     void OnGUI()
     {
-        // Milliseconds left; 125000 shows as 2:5, since seconds are not zero-padded.
+        // Milliseconds left; 125000 shows as 2:05.
         var timeLeft = splashcam.gameLength - splashcam.gamePlayTimer.ElapsedMilliseconds;
         int min = (int)((timeLeft / 1000) / 60);
         int sec = (int)((timeLeft / 1000) % 60);
-        GetComponent<Text>().text = min + ":" + sec;
+        GetComponent<Text>().text = min + ":" + sec.ToString("00");
     }
 }
