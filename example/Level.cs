@@ -21,6 +21,7 @@ public class Level
         GameObject map = new GameObject("MapController");
         Map = map.AddComponent<MapController>();
         Map._generateMapAuto = randomMap;
+        Map._pathToMapCsvFromAssets = "map3_15x20";
 
         PlayerStats[] stats = new PlayerStats[4];
         for (int i = 0; i < 4; i++)

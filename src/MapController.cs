@@ -40,7 +40,7 @@ public partial class MapController : MonoBehaviour
     /// value at or above 1 leaves the fill check always true, and generation then stops only on
     /// trials or room count.
     /// </summary>
-    public float _percentageOfRoomsAsFloat = 20;
+    public float _percentageOfRoomsAsFloat = 0.2f;
     public int _backGroundEdgeBuffer = 10;
     /// <summary>
     /// Serves twice: as the count of failed placements before random generation stops, and as the
@@ -180,12 +180,10 @@ public partial class MapController : MonoBehaviour
     private bool ParseCsv()
     {
         //Load a csv file into a string.
-        TextAsset mapData = Resources.Load("map3_15x20") as TextAsset;
-        string mapDataAsString = mapData.text;
-        // Splitting on Environment.NewLine means a file whose line endings differ from the running
-        // platform's will not split into the expected rows; a trailing newline also adds an empty
-        // last row and fails the row count.
-        string[] rowSplit = { System.Environment.NewLine };
+        TextAsset mapData = Resources.Load(_pathToMapCsvFromAssets) as TextAsset;
+        // Rows may end in any platform's line ending, and a trailing newline adds no row.
+        string mapDataAsString = mapData.text.TrimEnd('\r', '\n');
+        string[] rowSplit = { "\r\n", "\n", "\r" };
         string[] columnSplit = { ",", " " };
         //Parse key elements into a data structure.
         //String.Split() on the large string, at new lines.
@@ -230,11 +228,10 @@ public partial class MapController : MonoBehaviour
                 }
                 int number;
                 bool success = Int32.TryParse(columns[j], out number);
-                // A parse failure is only logged; TryParse leaves number at 0, and 0 is then
-                // stored in the grid.
                 if (!success)
                 {
                     Debug.LogError("Failed to convert '" + columns[j] + "' into an integer when examining line:" + System.Environment.NewLine + currRow);
+                    return false;
                 }
                 _gameGridIds[i, j] = number;
             }
@@ -518,8 +515,10 @@ public partial class MapController : MonoBehaviour
         }
         //Initialize doorways
         GenRanHelper_InitializeDoorways(ref gameSpace, hallwayConnections);
-        // This throws when no room was placed, because the list is then empty.
-        Debug.Log(hallwayConnections[0]);
+        if (0 < hallwayConnections.Count)
+        {
+            Debug.Log(hallwayConnections[0]);
+        }
         Debug.Log("Area is " + areaTotal);
         Debug.Log("Percentage of map as room is: " + (float)areaTotal / ((float)_gameGridHeight * (float)_gameGridWidth));
         return true;

@@ -33,7 +33,8 @@ public class PlayerStats : MonoBehaviour {
 
 	public void TakeDamage(int damageDealt) {
 		Health = Health - damageDealt;
-		if (Health <= 0) {
+		// Only the hit that takes health to zero kills, as a destroyed human stays until the frame ends.
+		if (Health <= 0 && 0 < Health + damageDealt) {
 						Death ();
 				}
 		// Any damage to the android reveals it, even damage that kills it.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -23,6 +24,30 @@ public class MapTests
         Vector3 player1 = level.Players[0].transform.position;
         Assert.Equal(1 * TestScene.Tile, player1.x, 3);
         Assert.Equal(-7 * TestScene.Tile, player1.y, 3);
+    }
+
+    [Fact]
+    public void CsvMapAtTheGivenPath_WithCrLfLineEndingsAndATrailingNewline_IsBuilt()
+    {
+        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "CrLfMap.csv");
+        File.WriteAllText(file, "11,11,11\r\n11,5,\r\n11,11,11\r\n");
+        try
+        {
+            Level level = TestScene.Load(false);
+            level.Map._pathToMapCsvFromAssets = "CrLfMap";
+            level.Map._gameGridHeight = 3;
+            level.Map._gameGridWidth = 3;
+            TestScene.Frame();
+
+            var tiles = TestScene.MapTiles();
+            Assert.Equal(7, tiles.Count(t => 11 == t.Id));
+            Assert.Contains((5, 1f, 1f), tiles);
+            Assert.Equal(8, tiles.Count);
+        }
+        finally
+        {
+            File.Delete(file);
+        }
     }
 
     // Each room's height and width, as the rooms are drawn.
@@ -74,6 +99,19 @@ public class MapTests
             }
         }
         Assert.All(touched, r => Assert.Contains(r[0], reached));
+    }
+
+    [Fact]
+    public void RandomMap_WhereNoRoomFits_IsBuiltWithItsBorderAlone()
+    {
+        Level level = TestScene.Load(true);
+        level.Map._gameGridHeight = 4;
+        level.Map._gameGridWidth = 4;
+        TestScene.Frame();
+
+        var tiles = TestScene.MapTiles();
+        Assert.Equal(12, tiles.Count);
+        Assert.All(tiles, t => Assert.Equal(11, t.Id));
     }
 
     [Theory]

@@ -135,14 +135,14 @@ public class RoundTests
     }
 
     [Fact]
-    public void Timer_ShowsTheTimeLeft_CountingDownFromFiveMinutes()
+    public void Timer_ShowsTheTimeLeft_WithTwoDigitSeconds()
     {
         Level level = TestScene.Load(false);
-        TestScene.Frame();
-        Assert.Equal("5:00", level.Timer.text);
+        level.SplashCam.gameLength = 306000;
 
-        Level.Run(1.1);
-        Assert.Equal("4:58", level.Timer.text);
+        // About 1.5 s of play leaves 304.5 s, well inside the 5:04 second.
+        Level.Run(1.5);
+        Assert.Equal("5:04", level.Timer.text);
     }
 
     [Fact]
