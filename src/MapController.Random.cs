@@ -10,9 +10,9 @@ public partial class MapController
     /// hallways so that the doorways of different rooms are joined. A room's own doorways are
     /// joined through the room. Hallway cells get id 5, the fallback tile.
     /// </summary>
-    /// <param name="mrSpock">The game-board matrix.</param>
+    /// <param name="gameSpace">The game-board matrix.</param>
     /// <param name="hallwayConnections">The doorways of every room placed.</param>
-    private void GenRanHelper_InitializeDoorways(ref Spock[,] mrSpock, List<Point> hallwayConnections)
+    private void GenRanHelper_InitializeDoorways(ref Spock[,] gameSpace, List<Point> hallwayConnections)
     {
         bool[,] joined = new bool[_gameGridHeight, _gameGridWidth];
         List<Point> joinedDoorways = new List<Point>();
@@ -20,7 +20,7 @@ public partial class MapController
         {
             // A doorway on the border leads nowhere, and one inside its own room was overwritten
             // by the room.
-            if (11 == _gameGridIds[doorway.Y, doorway.X] || !mrSpock[doorway.Y, doorway.X].IsHall)
+            if (11 == _gameGridIds[doorway.Y, doorway.X] || !gameSpace[doorway.Y, doorway.X].IsHall)
             {
                 continue;
             }
@@ -29,13 +29,13 @@ public partial class MapController
             bool isJoined = 0 == joinedDoorways.Count;
             foreach (Point other in joinedDoorways)
             {
-                if (!GenRanHelper_AreTagsUnique(mrSpock, doorway, other))
+                if (!GenRanHelper_AreTagsUnique(gameSpace, doorway, other))
                 {
                     isJoined = true;
                     break;
                 }
             }
-            if (!isJoined && !GenRanHelper_CarveHallway(ref mrSpock, doorway, joined))
+            if (!isJoined && !GenRanHelper_CarveHallway(ref gameSpace, doorway, joined))
             {
                 Debug.LogError("The doorway at row " + doorway.Y + ", column " + doorway.X + " could not be joined to a hallway.");
                 continue;
@@ -49,11 +49,11 @@ public partial class MapController
     /// Searches breadth first from a doorway, through cells that are neither room nor border, for
     /// the nearest cell already joined, and carves the cells between the two into hallway.
     /// </summary>
-    /// <param name="mrSpock">The game-board matrix.</param>
+    /// <param name="gameSpace">The game-board matrix.</param>
     /// <param name="doorway">The doorway to be joined.</param>
     /// <param name="joined">The cells already joined, which grows by the cells carved.</param>
     /// <returns>True when the doorway was joined; false when no joined cell can be reached.</returns>
-    private bool GenRanHelper_CarveHallway(ref Spock[,] mrSpock, Point doorway, bool[,] joined)
+    private bool GenRanHelper_CarveHallway(ref Spock[,] gameSpace, Point doorway, bool[,] joined)
     {
         Point?[,] cameFrom = new Point?[_gameGridHeight, _gameGridWidth];
         Queue<Point> frontier = new Queue<Point>();
@@ -67,8 +67,8 @@ public partial class MapController
             {
                 for (Point p = cameFrom[current.Y, current.X].Value; !p.Equals(doorway); p = cameFrom[p.Y, p.X].Value)
                 {
-                    mrSpock[p.Y, p.X].SetAsHallway();
-                    mrSpock[p.Y, p.X].AddTagsToHall(GenRanHelper_GetAllAdjacentTags(mrSpock, p));
+                    gameSpace[p.Y, p.X].SetAsHallway();
+                    gameSpace[p.Y, p.X].AddTagsToHall(GenRanHelper_GetAllAdjacentTags(gameSpace, p));
                     _gameGridIds[p.Y, p.X] = 5;
                     joined[p.Y, p.X] = true;
                 }
@@ -78,7 +78,7 @@ public partial class MapController
             foreach (Point step in steps)
             {
                 Point next = new Point(current.Y + step.Y, current.X + step.X);
-                if (11 != _gameGridIds[next.Y, next.X] && !mrSpock[next.Y, next.X].IsRoom && null == cameFrom[next.Y, next.X])
+                if (11 != _gameGridIds[next.Y, next.X] && !gameSpace[next.Y, next.X].IsRoom && null == cameFrom[next.Y, next.X])
                 {
                     cameFrom[next.Y, next.X] = current;
                     frontier.Enqueue(next);

@@ -458,12 +458,10 @@ public partial class MapController : MonoBehaviour
         List<Point> hallwayConnections = new List<Point>();
         int roomsCurrent = 0;
         float percentageFloat = (float)areaTotal / ((float)_gameGridHeight * (float)_gameGridWidth);
-        // Despite its name this counts failed placements upward until _numTrialsAllowed is
-        // reached.
-        int trialsRemaining = 0;
+        int trialsFailed = 0;
         //Generate rooms until the percentage of the map is filled.
         while (percentageFloat < _percentageOfRoomsAsFloat
-            && trialsRemaining < _numTrialsAllowed
+            && trialsFailed < _numTrialsAllowed
             && roomsCurrent < _maxNumRooms)
         {
             //Determine which room will be placed.
@@ -474,7 +472,7 @@ public partial class MapController : MonoBehaviour
             bool roomLocFound = GenRanHelper_GetRoomLocation(gameSpace, rand, roomId, out location);
             if (!roomLocFound)
             {
-                trialsRemaining++;
+                trialsFailed++;
                 continue;
             }
             //Place the room at the location found
@@ -547,20 +545,20 @@ public partial class MapController : MonoBehaviour
     /// <summary>
     /// Picks uniformly among the room ids.
     /// </summary>
-    private int GenRanHelper_GetRoomId(System.Random captainKirk)
+    private int GenRanHelper_GetRoomId(System.Random rand)
     {
-        int intInRange = captainKirk.Next(0, _validRoomTiles.Length);
+        int intInRange = rand.Next(0, _validRoomTiles.Length);
         return _validRoomTiles[intInRange];
     }
 
     /// <summary>
     /// This method determines whether a room of a provided type could be legally placed at a location.
     /// </summary>
-    /// <param name="mrSpock">The game-board matrix.</param>
+    /// <param name="gameSpace">The game-board matrix.</param>
     /// <param name="proposedLocation">The initial point used to attempt to place the room.</param>
     /// <param name="tileKey">The room type to be selected.</param>
     /// <returns>A boolean that is true if the selected room can be placed.</returns>
-    private bool GenRanHelper_CheckIfRoomFits(Spock[,] mrSpock, Point proposedLocation, int tileKey)
+    private bool GenRanHelper_CheckIfRoomFits(Spock[,] gameSpace, Point proposedLocation, int tileKey)
     {
         //Gets the room height and width
         int roomHeight;
@@ -576,7 +574,7 @@ public partial class MapController : MonoBehaviour
         {
             for (int j = proposedLocation.X; j < (proposedLocation.X + roomWidth); j++)
             {
-                if (!mrSpock[i, j].IsLegalForRoom)
+                if (!gameSpace[i, j].IsLegalForRoom)
                 {
                     return false;
                 }
@@ -585,14 +583,14 @@ public partial class MapController : MonoBehaviour
         return true;
     }
 
-    private bool GenRanHelper_GetRoomLocation(Spock[,] mrSpock, System.Random captainKirk, int tileKey, out Point resultLocation)
+    private bool GenRanHelper_GetRoomLocation(Spock[,] gameSpace, System.Random rand, int tileKey, out Point resultLocation)
     {
         for(int i = 0; i < _numTrialsAllowed; i++)
         {
             // Point takes (y, x), so the row is drawn from the height and the column from the
             // width.
-            Point proposal = new Point(captainKirk.Next(_gameGridHeight), captainKirk.Next(_gameGridWidth));
-            if(GenRanHelper_CheckIfRoomFits(mrSpock, proposal, tileKey))
+            Point proposal = new Point(rand.Next(_gameGridHeight), rand.Next(_gameGridWidth));
+            if(GenRanHelper_CheckIfRoomFits(gameSpace, proposal, tileKey))
             {
                 resultLocation = proposal;
                 return true;
@@ -606,11 +604,11 @@ public partial class MapController : MonoBehaviour
     /// Places the room tile of the given type at the given location, adjusting all the
     /// appropriate bools. Tags the space based on the input tag value.
     /// </summary>
-    /// <param name="mrSpock">The game-board matrix.</param>
+    /// <param name="gameSpace">The game-board matrix.</param>
     /// <param name="tileKey">The room type to be selected.</param>
     /// <param name="currTag">The current tag value, which will increment as tags are used.</param>
     /// <param name="roomArea">The current area of the game map that is taken up by room tiles.</param>
-    private bool GenRanHelper_PlaceRoom(ref Spock[,] mrSpock, int tileKey, Point location, ref int currTag, ref int roomArea, ref List<Point> hallwayConnections)
+    private bool GenRanHelper_PlaceRoom(ref Spock[,] gameSpace, int tileKey, Point location, ref int currTag, ref int roomArea, ref List<Point> hallwayConnections)
     {
         int roomHeight;
         int roomWidth;
@@ -626,8 +624,8 @@ public partial class MapController : MonoBehaviour
             // on row or column 0 would index outside the grid.
             Point absA = new Point(p.Y + location.Y, p.X + location.X);
             hallwayConnections.Add(absA);
-            mrSpock[absA.Y, absA.X].SetAsHallway();
-            mrSpock[absA.Y, absA.X].AddTagToHall(currTag);
+            gameSpace[absA.Y, absA.X].SetAsHallway();
+            gameSpace[absA.Y, absA.X].AddTagToHall(currTag);
         }
         // Only the anchor cell gets the room id; the other cells of the room stay at their
         // previous id, so GenerateMapFromIdArray instantiates one prefab per room.
@@ -642,14 +640,14 @@ public partial class MapController : MonoBehaviour
             {
                 int y = i + location.Y;
                 int x = j + location.X;
-                mrSpock[y, x].IsLegalForRoom = false;
+                gameSpace[y, x].IsLegalForRoom = false;
                 if (-1 == i || roomHeight == i || -1 == j || roomWidth == j)
                 {
                     //This is intended to do nothing, and just leave the space as not legal for room
                 }
                 else
                 {
-                    mrSpock[y, x].SetAsRoom(currTag);
+                    gameSpace[y, x].SetAsRoom(currTag);
                     // The tag increments for every cell, not once per room, so each room cell
                     // carries a distinct tag.
                     currTag++;
@@ -664,13 +662,13 @@ public partial class MapController : MonoBehaviour
     /// Tags are collected from the four orthogonal neighbours that lie inside the grid; duplicates
     /// are kept.
     /// </summary>
-    private List<int> GenRanHelper_GetAllAdjacentTags(Spock[,] mrSpock, Point location)
+    private List<int> GenRanHelper_GetAllAdjacentTags(Spock[,] gameSpace, Point location)
     {
         List<int> tags = new List<int>();
         //look up
         if(0 < location.Y)
         {
-            foreach(int i in mrSpock[location.Y-1, location.X].CloneTags())
+            foreach(int i in gameSpace[location.Y-1, location.X].CloneTags())
             {
                 tags.Add(i);
             }
@@ -678,7 +676,7 @@ public partial class MapController : MonoBehaviour
         //look down
         if((_gameGridHeight-1) > location.Y)
         {
-            foreach (int i in mrSpock[location.Y + 1, location.X].CloneTags())
+            foreach (int i in gameSpace[location.Y + 1, location.X].CloneTags())
             {
                 tags.Add(i);
             }
@@ -686,7 +684,7 @@ public partial class MapController : MonoBehaviour
         //look left
         if(0 < location.X)
         {
-            foreach(int i in mrSpock[location.Y, location.X-1].CloneTags())
+            foreach(int i in gameSpace[location.Y, location.X-1].CloneTags())
             {
                 tags.Add(i);
             }
@@ -694,7 +692,7 @@ public partial class MapController : MonoBehaviour
         //look right
         if((_gameGridWidth-1) > location.X)
         {
-            foreach (int i in mrSpock[location.Y , location.X + 1].CloneTags())
+            foreach (int i in gameSpace[location.Y , location.X + 1].CloneTags())
             {
                 tags.Add(i);
             }
@@ -706,11 +704,11 @@ public partial class MapController : MonoBehaviour
     /// Returns false as soon as the two cells share any tag; a cell with no tags counts as unique
     /// against anything.
     /// </summary>
-    private bool GenRanHelper_AreTagsUnique(Spock[,] mrSpock, Point a, Point b)
+    private bool GenRanHelper_AreTagsUnique(Spock[,] gameSpace, Point a, Point b)
     {
-        foreach(int i in mrSpock[a.Y, a.X].CloneTags())
+        foreach(int i in gameSpace[a.Y, a.X].CloneTags())
         {
-            foreach(int j in mrSpock[b.Y, b.X].CloneTags())
+            foreach(int j in gameSpace[b.Y, b.X].CloneTags())
             {
                 if(j == i)
                 {
