@@ -5,7 +5,7 @@ public class PlayerStats : MonoBehaviour {
 	/// <summary>
 	/// Static, so it is not reset between rounds in the same session; it assumes three humans.
 	/// </summary>
-	public static int AliveHumnas = 3;
+	public static int AliveHumans = 3;
 
 	public bool Android;
 	public int Health = 1;
@@ -53,8 +53,8 @@ public class PlayerStats : MonoBehaviour {
 		{
 						GetComponent<Movement>().enabled = false;
 			Destroy(gameObject);
-			AliveHumnas--;
-			if(AliveHumnas <= 0)
+			AliveHumans--;
+			if(AliveHumans <= 0)
 			GameStateController.winner = "android";
 				}
 

@@ -20,7 +20,7 @@ internal static class TestScene
         GameStateController.winner = "none";
         GameStateController.Revealed = false;
         GameStateController.GamePlayIsFrozen = false;
-        PlayerStats.AliveHumnas = 3;
+        PlayerStats.AliveHumans = 3;
         return new Level(randomMap);
     }
 
