@@ -101,8 +101,8 @@ public static class Program
             for (int i = 0; i < map.transform.childCount; i++)
             {
                 Transform tile = map.transform.GetChild(i);
-                int row = (int)Math.Round(-tile.position.y / 10.24f);
-                int column = (int)Math.Round(tile.position.x / 10.24f);
+                int row = (int)Math.Round(-tile.position.y / MapController._tileSize);
+                int column = (int)Math.Round(tile.position.x / MapController._tileSize);
                 cells[row, column] = tile.gameObject.name.Replace("Tile", "").Replace("(Clone)", "");
             }
             Console.WriteLine("Map, " + map.transform.childCount + " tiles, each id at the grid cell under its centre:");

@@ -25,7 +25,7 @@ public partial class MapController : MonoBehaviour
     /// <summary>
     /// The side length of a square tile
     /// </summary>
-    private const float _tileSize = 10.24f;
+    public const float _tileSize = 10.24f;
     #endregion consts
     #region public fields
     /// <summary>

@@ -81,15 +81,15 @@ public class PlayerSpawnController : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
-        // 10.24 matches the tile size in MapController, with rows going down the negative y axis.
+        // Rows go down the negative y axis, as in MapController.
         _player1.GetComponent<Rigidbody2D>().transform.position =
-            new Vector2(_p1Spawn.X * 10.24f, _p1Spawn.Y * -(10.24f));
+            new Vector2(_p1Spawn.X * MapController._tileSize, _p1Spawn.Y * -MapController._tileSize);
         _player2.GetComponent<Rigidbody2D>().transform.position =
-            new Vector2(_p2Spawn.X * 10.24f, _p2Spawn.Y * -(10.24f));
+            new Vector2(_p2Spawn.X * MapController._tileSize, _p2Spawn.Y * -MapController._tileSize);
         _player3.GetComponent<Rigidbody2D>().transform.position =
-            new Vector2(_p3Spawn.X * 10.24f, _p3Spawn.Y * -(10.24f));
+            new Vector2(_p3Spawn.X * MapController._tileSize, _p3Spawn.Y * -MapController._tileSize);
         _player4.GetComponent<Rigidbody2D>().transform.position =
-            new Vector2(_p4Spawn.X * 10.24f, _p4Spawn.Y * -(10.24f));
+            new Vector2(_p4Spawn.X * MapController._tileSize, _p4Spawn.Y * -MapController._tileSize);
 
 
     }
