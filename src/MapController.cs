@@ -457,7 +457,7 @@ public partial class MapController : MonoBehaviour
         int areaTotal = 0;
         List<Point> hallwayConnections = new List<Point>();
         int roomsCurrent = 0;
-        float percentageFloat = (float)areaTotal / ((float)_gameGridHeight * (float)_gameGridWidth);
+        float percentageFloat = (float)areaTotal / (_gameGridHeight * _gameGridWidth);
         int trialsFailed = 0;
         //Generate rooms until the percentage of the map is filled.
         while (percentageFloat < _percentageOfRoomsAsFloat
@@ -481,7 +481,7 @@ public partial class MapController : MonoBehaviour
 
 
             //Recalculate the percentage
-            percentageFloat = (float)areaTotal / ((float)_gameGridHeight * (float)_gameGridWidth);
+            percentageFloat = (float)areaTotal / (_gameGridHeight * _gameGridWidth);
 
         }
         // Debug view: when enabled, it overwrites the ids with room, border and hallway markers.
@@ -518,7 +518,7 @@ public partial class MapController : MonoBehaviour
             Debug.Log(hallwayConnections[0]);
         }
         Debug.Log("Area is " + areaTotal);
-        Debug.Log("Percentage of map as room is: " + (float)areaTotal / ((float)_gameGridHeight * (float)_gameGridWidth));
+        Debug.Log("Percentage of map as room is: " + (float)areaTotal / (_gameGridHeight * _gameGridWidth));
         return true;
     }
 
